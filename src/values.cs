@@ -1488,6 +1488,17 @@ return null;
 }
 return number.IsPureReal;
 }
+/// <summary>
+/// Non-NumVal values give null. Otherwise the result is true when the number is real, whole and
+/// fits an int.
+/// </summary>
+public static object is_i4(object value){
+Mcd.NumVal number = value as Mcd.NumVal;
+if(!(value is Mcd.NumVal) || number.IsPureReal == null){
+return null;
+}
+return is_integral(number.Real);
+}
 public static object Cols(object matrix){
 return ((Mcd.MatVal)matrix).Cols;
 }
@@ -1745,6 +1756,13 @@ public static int StoreIndexed(object array, int index, object value){
 ((object[])array)[index] = value;
 return index + 1;
 }
+/// <summary>
+/// This stores the list's elements at 0, 1, 2, ... with a left fold from 0 that threads the index
+/// through StoreIndexed, and returns the count.
+/// </summary>
+public static object update(object array, object values){
+return foldl(new Mpl.Run.Fn_clo<object>(StoreIndexedFunction, array, 3), 0, values);
+}
 public static object clr_vec(int size, object values){
 object result = new object[size];
 update(result, values);
@@ -1795,6 +1813,21 @@ return BoolToValue(left < right ? 1 : 0);
 }
 public static object mkRange3(object start, object next, object end){
 return range3(AsRealAt(1, start), AsRealAt(2, next), AsRealAt(3, end));
+}
+/// <summary>
+/// This makes the range "start, next .. end": step next - start, the count of values from start to
+/// end inclusive, the last of them, and whether start and step are both integral. The small
+/// tolerance keeps the end from being lost to rounding, so 0, 0.1 .. 1 has 11 values. A range that
+/// steps away from its end raises; start == next == end is the one-value range.
+/// </summary>
+public static object range3(double start, double next, double end){
+double step = next - start;
+double steps = step == 0.0d ? (start == end ? 0.0d : -1.0d) : (end - start) / step;
+if(!(steps >= 0.0d)){
+return AppException.Raise("range steps away from its end");
+}
+int count = (int)System.Math.Floor(steps + 1e-10) + 1;
+return new Mpl.Range(start, step, count, new Mcd.NumVal(start + step * (count - 1)), is_integral(start) == null ? null : is_integral(step));
 }
 public static object range2(double start, double end){
 // Without an explicit second value, the step is +1 when counting up and -1 when counting down. For
