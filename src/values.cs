@@ -1020,14 +1020,14 @@ object result = VectorFromList(offset + 1, node.Field2);
 return result;
 }
 public static object set_unit_system_details(object system, object basis, object defaults){
-((Mcd.UnitSystem)system).Basis = (Mcd.Unit[])vector(basis);
-((Mcd.UnitSystem)system).Defaults = (Mcd.Unit[])vector(defaults);
+((Mcd.UnitSystem)system).Basis = Array.ConvertAll((object[])vector(basis), unit => (Mcd.Unit)unit);
+((Mcd.UnitSystem)system).Defaults = Array.ConvertAll((object[])vector(defaults), unit => (Mcd.Unit)unit);
 return null;
 }
 public static object unit_system(object details){
 object[] items = (object[])details;
 int code = (int)items[1];
-return new Mcd.UnitSystem((string)items[0], (uint)code, (string)items[2], (Mcd.Unit[])vector(items[3]), (Mcd.Unit[])vector(items[4]));
+return new Mcd.UnitSystem((string)items[0], (uint)code, (string)items[2], Array.ConvertAll((object[])vector(items[3]), unit => (Mcd.Unit)unit), Array.ConvertAll((object[])vector(items[4]), unit => (Mcd.Unit)unit));
 }
 public static object UnitFromArray(object details){
 object[] items = (object[])details;
@@ -1052,13 +1052,13 @@ object matrix = preallocate3(target, lastRow, ((Mpl.Run.Function)columnIndex).Ca
 // through doubles.
 if(((rowRange.Field5 == null ? null : columnRange.Field5)) != null) {
 int columnStart = checked((int)columnRange.Field1);
-// The end is exclusive: start plus the stored Field3. Rows and columns stop when the counter
-// reaches this value. This assumes an increasing step.
-int columnEnd = columnStart + columnRange.Field3;
-int rowStart = checked((int)rowRange.Field1);
-int rowEnd = rowStart + rowRange.Field3;
 int columnStep = checked((int)columnRange.Field2);
 int rowStep = checked((int)rowRange.Field2);
+// The end is exclusive: start plus step times the count stored in Field3. Rows and columns stop
+// when the counter reaches this value. This assumes an increasing step.
+int columnEnd = columnStart + columnStep * columnRange.Field3;
+int rowStart = checked((int)rowRange.Field1);
+int rowEnd = rowStart + rowStep * rowRange.Field3;
 // The state layout is [columnStart, rowStep, columnStep, rowEnd, columnEnd, rowIndex, columnIndex,
 // value], and RangeLoopInner reads it by position.
 object[] state = new object[]{columnStart, rowStep, columnStep, rowEnd, columnEnd, rowIndex, columnIndex, value};
