@@ -101,7 +101,7 @@ public class MatVal {
    MatVal Copy() => Map(k => items[k]);
    /// <summary>Changes the size in place, keeping each element at its row and column and padding with zeros.</summary>
    MatVal Resize(int rows, int cols) {
-      if (rows == Rows && cols == Cols && items.Count == rows * cols) return this;
+      if (rows == Rows && cols == Cols) return this;
       object[] old = [.. items];
       items.Clear();
       for (int c = 0; c < cols; c++)
