@@ -1041,13 +1041,13 @@ return Mcd.MatVal.ReAlloc(matrix, Mcd.NumVal.asInt(lastRow) + 1, Mcd.NumVal.asIn
 }
 /// <summary>
 /// The matrix is grown once, up front, to fit the index functions applied to the final range
-/// values. Note that the column index is evaluated with the column final value in both positions.
+/// values.
 /// </summary>
 public static object rng_loop_2(object rowRangeValue, object columnRangeValue, object target, object rowIndex, object columnIndex, object value){
 Mpl.Range rowRange = (Mpl.Range)rowRangeValue;
 Mpl.Range columnRange = (Mpl.Range)columnRangeValue;
 object lastRow = ((Mpl.Run.Function)rowIndex).Call_2<object, object, object>(rowRange.Field4, columnRange.Field4);
-object matrix = preallocate3(target, lastRow, ((Mpl.Run.Function)columnIndex).Call_2<object, object, object>(columnRange.Field4, columnRange.Field4));
+object matrix = preallocate3(target, lastRow, ((Mpl.Run.Function)columnIndex).Call_2<object, object, object>(rowRange.Field4, columnRange.Field4));
 // Integer loops are used only when both ranges are flagged integral. Otherwise the loop steps
 // through doubles.
 if(((rowRange.Field5 == null ? null : columnRange.Field5)) != null) {
