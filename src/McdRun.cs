@@ -3,32 +3,32 @@ namespace McdRun;
 /// <summary>
 /// The Left and Right wrappers differ only in the tag they print.
 /// </summary>
-public class Left(object e) {
-   public object Value = e;
+public class Left(object value) {
+   public object Value = value;
    public override string ToString() => Mpl.Run.DynamicType.MplConcat3("(Left ", Value, ")");
 }
 
-public class Right(object e) {
-   public object Value = e;
+public class Right(object value) {
+   public object Value = value;
    public override string ToString() => Mpl.Run.DynamicType.MplConcat3("(Right ", Value, ")");
 }
 
-public class Just(object e) {
-   public object Value = e;
+public class Just(object value) {
+   public object Value = value;
    public override string ToString() => Mpl.Run.DynamicType.MplConcat3("(Just ", Value, ")");
 }
 
-public class Assignment(int e, object @as) {
-   public int Index = e;
-   public object Value = @as;
+public class Assignment(int index, object value) {
+   public int Index = index;
+   public object Value = value;
    /// <summary>
    /// Index + "$" turns the index into text with a trailing dollar sign before joining, so index 3
    /// with value x prints "(:= 3$ x)".
    /// </summary>
    public override string ToString() => Mpl.Run.DynamicType.MplConcat3(Mpl.Run.DynamicType.MplConcat3("(:= ", Index + "$", " "), Value, ")");
 }
-public class MplVec(int e, object @as) {
-   public int Index = e;
-   public object Value = @as;
+public class MplVec(int index, object value) {
+   public int Index = index;
+   public object Value = value;
    public override string ToString() => Mpl.Run.DynamicType.MplConcat3(Mpl.Run.DynamicType.MplConcat3("(MplVec ", Index + "$", " "), Value, ")");
 }
