@@ -4,7 +4,7 @@ namespace McdRun {
 public partial class values {
 /// <summary>
 /// Every derived field (sums, folds, zips, constants) is filled by Update, so the partial functions
-/// it uses must already be set up in the field initializers above. Static field initializers run
+/// it uses must already be set up in the field initializers below. Static field initializers run
 /// before this static constructor body, so those fields are ready by then.
 /// </summary>
 static values() { Update(); }
@@ -28,18 +28,18 @@ OrAll = ((Mpl.Run.Function)FoldrFunction).Call_2<object, object, object>(OrRefFu
 // A left fold with a flipped cons pushes each element onto the accumulator, which starts as the
 // empty list. For example, [1,2,3] becomes 3:2:1:[].
 reverse = ((Mpl.Run.Function)FoldlFunction).Call_2<object, object, object>(((Mpl.Run.Function)FlipFunction).Call_1<object, object>(ConsFunction), null);
-PiObject = 3.141592653589793;
+PiObject = Math.PI;
 zip = ((Mpl.Run.Function)ZipWithFunction).Call_1<object, object>(PairFunction);
 // This is the fallback matrix that to_matrix returns for any non-matrix value, so SetElement1 and
 // SetElement2 can always update a MatVal.
 DefaultMatrix = new Mcd.MatVal(0).Fix();
 EulerGammaConstant = 0.5772156649015329;
-PiConstant = 3.141592653589793;
-EulerNumber = 2.718281828459045;
+PiConstant = Math.PI;
+EulerNumber = Math.E;
 IsIntegerValue = IsIntegerPredicate;
 is_real = IsRealPredicate;
-gamma = 0.5772156649015329;
-EulerNumberValue = 2.718281828459045;
+gamma = EulerGammaConstant;
+EulerNumberValue = Math.E;
 }
 /// <summary>
 /// The arity given to StaticFunction must match the delegate's parameter count, so partial
