@@ -1050,7 +1050,7 @@ object lastRow = ((Mpl.Run.Function)rowIndex).Call_2<object, object, object>(row
 object matrix = preallocate3(target, lastRow, ((Mpl.Run.Function)columnIndex).Call_2<object, object, object>(rowRange.Field4, columnRange.Field4));
 // Integer loops are used only when both ranges are flagged integral. Otherwise the loop steps
 // through doubles.
-if(((rowRange.Field5 == null ? null : columnRange.Field5)) != null) {
+if(rowRange.Field5 != null && columnRange.Field5 != null) {
 int columnStart = checked((int)columnRange.Field1);
 int columnStep = checked((int)columnRange.Field2);
 int rowStep = checked((int)rowRange.Field2);
@@ -1370,7 +1370,7 @@ return Mpl.True.singleton;
 /// </summary>
 public static int as_string_index_a(int position, int origin, object value){
 int index = AsIntAt(position, value);
-if(BoolToValue(Mcd.RuntimeOptions.strings_indexed_from_origin ? 1 : 0) != null) {
+if(Mcd.RuntimeOptions.strings_indexed_from_origin) {
 return index - origin;
 } else {
 return index;
@@ -1469,7 +1469,7 @@ return Mcd.NumVal.ibv(CompareLessInt(left, right));
 public static object VectorizeBinary(object function, object first, object second){
 // The function is called directly only when neither argument is a matrix. If either one is a
 // matrix, the call is vectorized.
-if((not_matrix(first) == null ? null : not_matrix(second)) != null) {
+if(not_matrix(first) != null && not_matrix(second) != null) {
 return ((Mpl.Run.Function)function).Call_2<object, object, object>(first, second);
 } else {
 return Mcd.MatVal.vectorize((Mpl.Run.Function)function, new object[]{first, second});
@@ -1483,7 +1483,7 @@ return Cast("must be string", position, value as string);
 /// </summary>
 public static object IsReal(object value){
 Mcd.NumVal number = value as Mcd.NumVal;
-if(!(value is Mcd.NumVal)){
+if(number == null){
 return null;
 }
 return number.IsPureReal;
@@ -1494,7 +1494,7 @@ return number.IsPureReal;
 /// </summary>
 public static object is_i4(object value){
 Mcd.NumVal number = value as Mcd.NumVal;
-if(!(value is Mcd.NumVal) || number.IsPureReal == null){
+if(number == null || number.IsPureReal == null){
 return null;
 }
 return is_integral(number.Real);
@@ -1523,18 +1523,18 @@ return Mcd.MatVal.reserve(Mcd.NumVal.asInt(capacity));
 public static object Vectorize3(object function, object arguments){
 object[] items = (object[])arguments;
 // The function is called directly only when all three arguments are non-matrices.
-if(((not_matrix(items[0]) == null ? null : not_matrix(items[1])) == null ? null : not_matrix(items[2])) != null) {
+if(not_matrix(items[0]) != null && not_matrix(items[1]) != null && not_matrix(items[2]) != null) {
 return ((Mpl.Run.Function)function).Call_3<object, object, object, object>(items[0], items[1], items[2]);
 } else {
-return Mcd.MatVal.vectorize((Mpl.Run.Function)function, (object[])arguments);
+return Mcd.MatVal.vectorize((Mpl.Run.Function)function, items);
 }
 }
 public static object Vectorize2(object function, object arguments){
 object[] items = (object[])arguments;
-if((not_matrix(items[0]) == null ? null : not_matrix(items[1])) != null) {
+if(not_matrix(items[0]) != null && not_matrix(items[1]) != null) {
 return ((Mpl.Run.Function)function).Call_2<object, object, object>(items[0], items[1]);
 } else {
-return Mcd.MatVal.vectorize((Mpl.Run.Function)function, (object[])arguments);
+return Mcd.MatVal.vectorize((Mpl.Run.Function)function, items);
 }
 }
 public static object as_range_ma(object message, int position, object value){
@@ -1703,14 +1703,14 @@ return RangeIncrementValue(as_range(value));
 /// </summary>
 public static object LoopCollect(object function, object initial, object source){
 int count = ((System.Array)source).Length;
-object results = new object[count];
+object[] results = new object[count];
 object state = initial;
 int kept = 0;
 for(int index = 0; index != count; index++){
 object[] step = (object[])((Mpl.Run.Function)function).Call_2<object, object, object>(((object[])source)[index], state);
 object item = step[0];
 if(item != null) {
-((object[])results)[kept] = item;
+results[kept] = item;
 kept = kept + 1;
 }
 state = step[1];
