@@ -1,4 +1,4 @@
-// Calls a few jobs of McdRun.values the way a compiled program does, on its own data.
+// Calls a few parts of McdRun.values the way a compiled program does, on its own data.
 using System;
 using Mpl.Run;
 using McdRun;

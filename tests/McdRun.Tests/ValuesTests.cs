@@ -8,8 +8,8 @@ using Xunit;
 
 namespace McdRun.Tests;
 
-/// <summary>One test a job of ../shared/jobs.md, called the way a compiled program calls McdRun.</summary>
-public class JobTests {
+/// <summary>Tests of McdRun.values, called the way a compiled program calls it.</summary>
+public class ValuesTests {
    static readonly object T = Mpl.True.singleton;
    static object L(params object[] items) => values.ListFromArray(items);
    static object[] A(object list) => (object[])values.vector(list);
@@ -20,8 +20,8 @@ public class JobTests {
    static Function Fn(F<object, object, object> f) => new StaticFunction(f, 2);
    static object Call(object f, object a) => ((Function)f).Call_1<object, object>(a);
    static object At(object m, int row, int col = 0) => ((MatVal)m).mcd_get_2((uint)row, (uint)col);
-   static void Raises(string message, Func<object> job, uint position = 0) {
-      AppException e = Assert.Throws<AppException>(() => job());
+   static void Raises(string message, Func<object> call, uint position = 0) {
+      AppException e = Assert.Throws<AppException>(() => call());
       Assert.Equal(message, e.Message);
       Assert.Equal(position, e.Position);
    }
